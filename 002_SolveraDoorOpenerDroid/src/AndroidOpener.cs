@@ -1,0 +1,96 @@
+using System;
+using Android.Bluetooth;
+using Android.Content;
+using Android.Util;
+using Solvera.DoorOpener.Portable.Domain;
+using Xamarin.Forms;
+
+namespace Solvera.DoorOpener.Droid
+{
+	public class AndroidOpener : IOpener
+	{
+		public event EventHandler<BluetoothState> StateChanged;
+
+		private bool wasEnabled = false;
+		private DateTime activityStarted;
+
+		void OnStateChanged(BluetoothState state)
+		{
+			if (StateChanged != null)
+				StateChanged(this, state);
+		}
+
+		public void DisableBluetooth()
+		{
+			var adapter = BluetoothAdapter.DefaultAdapter;
+			if (adapter.IsEnabled)
+				if (!wasEnabled)
+					adapter.Disable();
+		}
+
+		public void EnableBluetooth()
+		{
+		}
+
+		public void MakeBluetoothVisible()
+		{
+			var adapter = BluetoothAdapter.DefaultAdapter;
+			// Records whether Bluetooth was already on, so DisableBluetooth only turns it off if
+			// it was off before.
+			wasEnabled = adapter.IsEnabled;
+
+			var intent = new Intent("android.bluetooth.adapter.action.REQUEST_DISCOVERABLE");
+			// Asks for 30 seconds of visibility.
+			intent.PutExtra("android.bluetooth.adapter.extra.DISCOVERABLE_DURATION", 30);
+			(Forms.Context as Android.App.Activity).StartActivityForResult(intent, 0);
+			activityStarted = DateTime.Now;
+		}
+
+		public void BluetoothStateChanged(bool enabled)
+		{
+			if (enabled)
+			{
+				if (BluetoothAdapter.DefaultAdapter.ScanMode == ScanMode.ConnectableDiscoverable)
+					OnStateChanged(BluetoothState.Discoverable);
+				else
+					OnStateChanged(BluetoothState.On);
+
+				// A change within 3 seconds of the request is taken as caused by it, so it does
+				// not prompt again.
+				if (DateTime.Now - activityStarted > TimeSpan.FromSeconds(3))
+					MakeBluetoothVisible();
+			}
+			else
+			{
+				activityStarted = DateTime.MinValue;
+				OnStateChanged(BluetoothState.Off);
+				MakeBluetoothVisible();
+			}
+		}
+
+		public void EnableResult(string result)
+		{
+			switch (result)
+			{
+				case "ok":
+					OnStateChanged(BluetoothState.Discoverable);
+					break;
+				case "cancel":
+					var adapter = BluetoothAdapter.DefaultAdapter;
+					// After a cancel, the current adapter state is reported.
+					if (adapter.IsEnabled && adapter.ScanMode == ScanMode.ConnectableDiscoverable)
+					    OnStateChanged(BluetoothState.Discoverable);
+					else
+						if (!adapter.IsEnabled)
+						OnStateChanged(BluetoothState.Off);
+					else 
+						OnStateChanged(BluetoothState.On);
+					break;
+				// No state is reported for these results.
+				case "error":
+				case "unknown":
+					break;
+			}
+		}
+	}
+}
