@@ -51,9 +51,9 @@ namespace Solvera.DoorOpener.Droid
 			if (enabled)
 			{
 				if (BluetoothAdapter.DefaultAdapter.ScanMode == ScanMode.ConnectableDiscoverable)
-					OnStateChanged(BluetoothState.Discoverable);
+					OnStateChanged(BluetoothState.DISCOVERABLE);
 				else
-					OnStateChanged(BluetoothState.On);
+					OnStateChanged(BluetoothState.NOT_DISCOVERABLE);
 
 				// A change within 3 seconds of the request is taken as caused by it, so it does
 				// not prompt again.
@@ -63,7 +63,7 @@ namespace Solvera.DoorOpener.Droid
 			else
 			{
 				activityStarted = DateTime.MinValue;
-				OnStateChanged(BluetoothState.Off);
+				OnStateChanged(BluetoothState.OFF);
 				MakeBluetoothVisible();
 			}
 		}
@@ -73,18 +73,18 @@ namespace Solvera.DoorOpener.Droid
 			switch (result)
 			{
 				case "ok":
-					OnStateChanged(BluetoothState.Discoverable);
+					OnStateChanged(BluetoothState.DISCOVERABLE);
 					break;
 				case "cancel":
 					var adapter = BluetoothAdapter.DefaultAdapter;
 					// After a cancel, the current adapter state is reported.
 					if (adapter.IsEnabled && adapter.ScanMode == ScanMode.ConnectableDiscoverable)
-					    OnStateChanged(BluetoothState.Discoverable);
+					    OnStateChanged(BluetoothState.DISCOVERABLE);
 					else
 						if (!adapter.IsEnabled)
-						OnStateChanged(BluetoothState.Off);
+						OnStateChanged(BluetoothState.OFF);
 					else 
-						OnStateChanged(BluetoothState.On);
+						OnStateChanged(BluetoothState.NOT_DISCOVERABLE);
 					break;
 				// No state is reported for these results.
 				case "error":

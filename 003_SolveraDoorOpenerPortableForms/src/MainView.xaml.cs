@@ -18,7 +18,7 @@ namespace Solvera.DoorOpener.Portable.Forms
             switch (e)
             {
                 // On but not discoverable, so the door cannot detect the phone yet.
-                case BluetoothState.Enabled:
+                case BluetoothState.NOT_DISCOVERABLE:
                     // The cast holds because the XAML and this method only ever set file names as
                     // the source. The check skips reassigning a picture already shown when the
                     // same state repeats.
@@ -27,13 +27,13 @@ namespace Solvera.DoorOpener.Portable.Forms
                         BgImage.Source = "background_not_discoverable.png";
                     }
                     break;
-                case BluetoothState.Discoverable:
+                case BluetoothState.DISCOVERABLE:
                     if (!((FileImageSource)BgImage.Source).File.Equals("background_discoverable.png"))
                     {
                         BgImage.Source = "background_discoverable.png";
                     }
                     break;
-                case BluetoothState.Disabled:
+                case BluetoothState.OFF:
                     if (!((FileImageSource)BgImage.Source).File.Equals("background_disabled.png"))
                     {
                         BgImage.Source = "background_disabled.png";
