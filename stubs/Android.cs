@@ -82,7 +82,7 @@ namespace Android.App
 			Request = null;
 			if (accepted)
 				BluetoothAdapter.DefaultAdapter.Change(ScanMode.ConnectableDiscoverable);
-			OnActivityResult(requestCode, accepted ? (Result)request.GetIntExtra(BluetoothAdapter.ExtraDiscoverableDuration, 120) : Result.Canceled, null);
+			OnActivityResult(requestCode, accepted ? (Result)BluetoothAdapter.DiscoverableDuration(request) : Result.Canceled, null);
 		}
 	}
 }
@@ -97,7 +97,7 @@ namespace Android.Bluetooth
 	{
 		public const string ActionStateChanged = "android.bluetooth.adapter.action.STATE_CHANGED";
 		public const string ExtraState = "android.bluetooth.adapter.extra.STATE";
-		internal const string ExtraDiscoverableDuration = "android.bluetooth.adapter.extra.DISCOVERABLE_DURATION";
+		internal static int DiscoverableDuration(Intent request) => request.GetIntExtra("android.bluetooth.adapter.extra.DISCOVERABLE_DURATION", 120);
 		public static BluetoothAdapter DefaultAdapter { get; set; }
 		public ScanMode ScanMode { get; private set; } = ScanMode.None;
 		public bool IsEnabled => ScanMode != ScanMode.None;

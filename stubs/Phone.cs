@@ -21,7 +21,7 @@ public static class Phone
 		var adapter = BluetoothAdapter.DefaultAdapter;
 		var picture = ((FileImageSource)((Image)((ContentPage)Application.Current.MainPage).Content).Source).File;
 		var state = adapter == null ? "none" : !adapter.IsEnabled ? "off" : adapter.ScanMode == ScanMode.ConnectableDiscoverable ? "visible" : "on";
-		var request = activity.Request == null ? "" : $", request: visible for {activity.Request.GetIntExtra(BluetoothAdapter.ExtraDiscoverableDuration, 120)} s";
+		var request = activity.Request == null ? "" : $", request: visible for {BluetoothAdapter.DiscoverableDuration(activity.Request)} s";
 		return $"{picture}, Bluetooth {state}{request}";
 	}
 
