@@ -12,6 +12,7 @@ namespace Solvera.DoorOpener.Droid
 		public event EventHandler<BluetoothState> StateChanged;
 
 		private bool wasEnabled = false;
+		private bool enabledByRequest;
 		private DateTime activityStarted;
 
 		void OnStateChanged(BluetoothState state)
@@ -23,7 +24,7 @@ namespace Solvera.DoorOpener.Droid
 		public void DisableBluetooth()
 		{
 			var adapter = BluetoothAdapter.DefaultAdapter;
-			if (adapter.IsEnabled)
+			if (adapter != null && adapter.IsEnabled)
 				if (!wasEnabled)
 					adapter.Disable();
 		}
@@ -37,7 +38,8 @@ namespace Solvera.DoorOpener.Droid
 			var adapter = BluetoothAdapter.DefaultAdapter;
 			// Records whether Bluetooth was already on, so DisableBluetooth only turns it off if
 			// it was off before.
-			wasEnabled = adapter.IsEnabled;
+			if (!enabledByRequest)
+				wasEnabled = adapter.IsEnabled;
 
 			var intent = new Intent("android.bluetooth.adapter.action.REQUEST_DISCOVERABLE");
 			// Asks for 30 seconds of visibility.
@@ -50,6 +52,7 @@ namespace Solvera.DoorOpener.Droid
 		{
 			if (enabled)
 			{
+				enabledByRequest = BluetoothAdapter.DefaultAdapter.ScanMode == ScanMode.ConnectableDiscoverable;
 				if (BluetoothAdapter.DefaultAdapter.ScanMode == ScanMode.ConnectableDiscoverable)
 					OnStateChanged(BluetoothState.DISCOVERABLE);
 				else

@@ -99,7 +99,7 @@ public class DoorOpenerTests
 		var console = Console.Out;
 		var screen = new StringWriter();
 		Console.SetOut(screen);
-		Phone.Start(false);
+		Phone.Start(false).Close();
 		Console.SetOut(console);
 		Assert.Equal("Error: Object reference not set to an instance of an object. [OK]", screen.ToString().Trim());
 	}
