@@ -10,7 +10,7 @@ namespace Solvera.DoorOpener.Portable.Forms
         public MainView()
         {
             InitializeComponent();
-            AbstractOpener.Opener.StateChanged += new EventHandler<BluetoothState>(OpenerStateChanged);
+            AbstractOpener.Opener.StateChanged += OpenerStateChanged;
         }
 
         private void OpenerStateChanged(object sender, BluetoothState e)
