@@ -53,7 +53,7 @@ namespace Solvera.DoorOpener.Droid
 			if (enabled)
 			{
 				enabledByRequest = BluetoothAdapter.DefaultAdapter.ScanMode == ScanMode.ConnectableDiscoverable;
-				if (BluetoothAdapter.DefaultAdapter.ScanMode == ScanMode.ConnectableDiscoverable)
+				if (enabledByRequest)
 					OnStateChanged(BluetoothState.DISCOVERABLE);
 				else
 					OnStateChanged(BluetoothState.NOT_DISCOVERABLE);
